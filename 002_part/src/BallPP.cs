@@ -747,4 +747,20 @@ public partial class BallPP : MonoBehaviour
 	{
 		Application.ExternalCall("kongregate.stats.submit", "Torrinia Ping Pong V2.0", scoreUser);
 	}
+
+	public virtual void turnMusicOn()
+	{
+		gameMusicIsOff = false;
+		gameMusicOption.text = "Music: On";
+		PlayerPrefs.SetString("gameMusicIsOff", "MusicOn");
+		audio.Play();
+	}
+
+	public virtual void turnMusicOff()
+	{
+		gameMusicIsOff = true;
+		gameMusicOption.text = "Music: Off";
+		PlayerPrefs.SetString("gameMusicIsOff", "MusicOff");
+		audio.Stop();
+	}
 }
