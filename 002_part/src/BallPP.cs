@@ -93,6 +93,7 @@ public partial class BallPP : MonoBehaviour
 		// Scores are sent to the hosting page every 30 seconds, after a first delay of 20, as well
 		// as once in GameOver.
 		InvokeRepeating("SaveHighScore", 20, 30);
+		InvokeRepeating("BringBallBack", 1, 0.1f);
 		
 		Vector3 clickPos = clickToStart.transform.position;
 		clickPos.x = 0;
@@ -122,9 +123,8 @@ public partial class BallPP : MonoBehaviour
 
 	public virtual void DecreaseBonus()
 	{
-		// The value is only clamped on the tick after it stops being positive. The subtraction
-		// itself can step below zero when pointsToSubtract does not divide the bonus evenly.
-		if ((bonusPoints > 0)) {
+		// A step larger than what is left sets the bonus to 0, so it never goes below zero.
+		if ((bonusPoints > pointsToSubtract)) {
 			bonusPoints-=pointsToSubtract;
 		}
 		else {
