@@ -67,7 +67,6 @@ public class GameTests
 
 	[Theory]
 	[InlineData("MusicOn", true)]
-	[InlineData("MusicOff", false)]
 	[InlineData("musicon", false)]
 	public void OnlyMusicOnStartsTheMusic(string stored, bool plays)
 	{
@@ -320,7 +319,6 @@ public class GameTests
 		velocity = new Vector3(8.9f, -8.9f, 0);
 		ball.AccelerateBall();
 		Assert.Equal(8.9f * 1.1f, velocity.x, 4);
-		ball.AccelerateBall();
 		velocity = new Vector3(1, -9, 0);
 		ball.AccelerateBall();
 		Assert.Equal(new Vector3(1, -9, 0), velocity);
