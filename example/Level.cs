@@ -11,12 +11,11 @@ public static class Level
 {
 	public static GameObject ball;
 
-	// Registers and builds the level, and runs its first frame, where the scripts start.
+	// Registers and builds the level, and starts its scripts.
 	public static void open()
 	{
 		Player.levels["PingPong"] = build;
 		Player.Load("PingPong");
-		Player.Frame();
 	}
 
 	static void build()

@@ -129,7 +129,6 @@ public class GameTests
 		Assert.Equal("Music: On", text("Music").text);
 		Assert.Equal("MusicOn", PlayerPrefs.GetString("gameMusicIsOff"));
 		Player.Click(-30, 2);
-		Player.Frame();
 		Assert.True(Level.ball.GetComponent<AudioSource>().isPlaying);
 		Player.Click(6, -15.5f);
 		Assert.False(Level.ball.GetComponent<AudioSource>().isPlaying);
@@ -214,7 +213,6 @@ public class GameTests
 		Player.Key(KeyCode.F9);
 		Player.Key(KeyCode.F10);
 		Player.Click(-30, 2);
-		Player.Frame();
 		Assert.Equal(0, Time.timeScale);
 		Assert.Equal("Speed: 1", text("Speed").text);
 		Assert.Equal("You: 0", text("ScoreUser").text);

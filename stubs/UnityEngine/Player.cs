@@ -24,7 +24,7 @@ namespace UnityEngine
 		internal class Routine { public MonoBehaviour owner; public IEnumerator steps; public double wake; }
 		internal class Call { public MonoBehaviour owner; public string method; public double time; public float repeat; }
 
-		// Clears the scene and builds the level registered under the name.
+		// Clears the scene, builds the level registered under the name and starts its scripts.
 		public static void Load(string level)
 		{
 			scene.Clear();
@@ -34,6 +34,7 @@ namespace UnityEngine
 			destroyed.Clear();
 			levelToLoad = null;
 			levels[level]();
+			start();
 		}
 
 		// Takes a built object and its children out of the scene, as a prefab asset.
@@ -85,11 +86,7 @@ namespace UnityEngine
 
 		public static void Frame()
 		{
-			foreach (MonoBehaviour script in scripts()) {
-				if (started.Add(script) && send(script, "Start") is IEnumerator steps) {
-					script.StartCoroutine(steps);
-				}
-			}
+			start();
 			Time.deltaTime = frameLength * Time.timeScale;
 			clock += Time.deltaTime;
 			foreach (Routine routine in routines.ToArray()) {
@@ -131,6 +128,16 @@ namespace UnityEngine
 				WaitForSeconds wait = routine.steps.Current as WaitForSeconds;
 				routine.wake = clock + (wait == null ? 0 : wait.seconds);
 				routines.Add(routine);
+			}
+		}
+
+		// Start runs once, as a coroutine where it is one, before the script's first Update.
+		static void start()
+		{
+			foreach (MonoBehaviour script in scripts()) {
+				if (started.Add(script) && send(script, "Start") is IEnumerator steps) {
+					script.StartCoroutine(steps);
+				}
 			}
 		}
 
