@@ -179,8 +179,9 @@ public class GameTests
 		Assert.Equal(new Vector3(0, 0, 0), velocity);
 		Player.Run(4);
 		Assert.Equal("0", text("Bonus").text);
-		Assert.Contains("page: kongregate.stats.submit(", output.ToString().Split('\n').Last(l => l.Contains("page:")));
-		Assert.EndsWith(", " + text("FinalScoreValue").text + ")", output.ToString().Split('\n').Last(l => l.Contains("page:")).Trim());
+		string sent = output.ToString().Split('\n').Last(l => l.Contains("page:")).Trim();
+		Assert.StartsWith("page: kongregate.stats.submit(", sent);
+		Assert.EndsWith(", " + text("FinalScoreValue").text + ")", sent);
 	}
 
 	[Fact]
