@@ -60,7 +60,7 @@ public partial class BallPP : MonoBehaviour
 	{
 		// Only the exact stored string "MusicOn" turns music on. A missing key or any other value
 		// starts the game with music off.
-		if ((PlayerPrefs.GetString("gameMusicIsOff") == "MusicOn")) {
+		if (PlayerPrefs.GetString("gameMusicIsOff") == "MusicOn") {
 			turnMusicOn();
 		}
 		else {
@@ -82,8 +82,8 @@ public partial class BallPP : MonoBehaviour
 		
 		speedPP.text = "Speed: 1";
 		
-		gameScoreComp.text = ("Computer: " + scoreComp.ToString());
-		gameScoreUser.text = ("You: " + scoreUser.ToString());
+		gameScoreComp.text = "Computer: " + scoreComp.ToString();
+		gameScoreUser.text = "You: " + scoreUser.ToString();
 		
 		// The delays of 7 and 8 seconds keep these speed nudges from running before the launch at
 		// the end of this method.
@@ -124,14 +124,14 @@ public partial class BallPP : MonoBehaviour
 	public virtual void DecreaseBonus()
 	{
 		// A step larger than what is left sets the bonus to 0, so it never goes below zero.
-		if ((bonusPoints > pointsToSubtract)) {
+		if (bonusPoints > pointsToSubtract) {
 			bonusPoints-=pointsToSubtract;
 		}
 		else {
 			bonusPoints = 0;
 		}
 		
-		bonusPointsTextMesh.text = ("+" + bonusPoints.ToString());
+		bonusPointsTextMesh.text = "+" + bonusPoints.ToString();
 	}
 
 	public virtual void Update()
@@ -139,7 +139,7 @@ public partial class BallPP : MonoBehaviour
 		if (Input.GetKey(KeyCode.UpArrow)) {
 			// This compounds by 0.5% every frame the key is held, so the growth rate depends on
 			// frame rate.
-			rigidbody.velocity = (rigidbody.velocity * 1.005f);
+			rigidbody.velocity = rigidbody.velocity * 1.005f;
 		}
 		if (Input.GetKeyUp(KeyCode.R)) {
 			StartCoroutine(AddForceToBall());
@@ -153,7 +153,7 @@ public partial class BallPP : MonoBehaviour
 			}
 		}
 		// Jump, Escape and Menu toggle the pause. Clicking can only unpause.
-		if (((Input.GetButtonUp("Jump") || Input.GetKeyUp(KeyCode.Escape)) || Input.GetKeyUp(KeyCode.Menu))) {
+		if (Input.GetButtonUp("Jump") || Input.GetKeyUp(KeyCode.Escape) || Input.GetKeyUp(KeyCode.Menu)) {
 			if (!paused) {
 				IsPaused();
 			}
@@ -166,7 +166,7 @@ public partial class BallPP : MonoBehaviour
 		// bonus included.
 		if (Input.GetKeyUp(KeyCode.F9)) {
 			scoreUser+=bonusPoints;
-			gameScoreUser.text = ("You: " + scoreUser.ToString());
+			gameScoreUser.text = "You: " + scoreUser.ToString();
 			StartCoroutine(CountCompLives());
 		}
 		if (Input.GetKeyUp(KeyCode.F10)) {
@@ -175,10 +175,10 @@ public partial class BallPP : MonoBehaviour
 		if (Input.GetMouseButtonUp(0)) {
 			ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 			if (Physics.Raycast(ray, out rayCastHit)) {
-				if ((rayCastHit.transform.name == "Restart")) {
+				if (rayCastHit.transform.name == "Restart") {
 					Application.LoadLevel("PingPong");
 				}
-				if ((rayCastHit.transform.name == "Music")) {
+				if (rayCastHit.transform.name == "Music") {
 					if (!gameMusicIsOff) {
 						turnMusicOff();
 					}
@@ -213,7 +213,7 @@ public partial class BallPP : MonoBehaviour
 		// At each level the score per brick becomes ten times the level number. Launch speed and
 		// the AccelerateBall cap both step 10, 12, 14 and so on up to 30. A new starting bonus and
 		// decay step replace whatever bonus was left.
-		if ((compLivesCounter == 1)) {
+		if (compLivesCounter == 1) {
 			Vector3 textPos = speededUpText.transform.position;
 			textPos.x = 0;
 			speededUpText.transform.position = textPos;
@@ -236,7 +236,7 @@ public partial class BallPP : MonoBehaviour
 			speededUpText.transform.position = textPos;
 		}
 		else {
-			if ((compLivesCounter == 2)) {
+			if (compLivesCounter == 2) {
 				Vector3 textPos = speededUpText.transform.position;
 				textPos.x = 0;
 				speededUpText.transform.position = textPos;
@@ -257,7 +257,7 @@ public partial class BallPP : MonoBehaviour
 				speededUpText.transform.position = textPos;
 			}
 			else {
-				if ((compLivesCounter == 3)) {
+				if (compLivesCounter == 3) {
 					Vector3 textPos = speededUpText.transform.position;
 					textPos.x = 0;
 					speededUpText.transform.position = textPos;
@@ -278,7 +278,7 @@ public partial class BallPP : MonoBehaviour
 					speededUpText.transform.position = textPos;
 				}
 				else {
-					if ((compLivesCounter == 4)) {
+					if (compLivesCounter == 4) {
 						Vector3 textPos = speededUpText.transform.position;
 						textPos.x = 0;
 						speededUpText.transform.position = textPos;
@@ -299,7 +299,7 @@ public partial class BallPP : MonoBehaviour
 						speededUpText.transform.position = textPos;
 					}
 					else {
-						if ((compLivesCounter == 5)) {
+						if (compLivesCounter == 5) {
 							Vector3 textPos = speededUpText.transform.position;
 							textPos.x = 0;
 							speededUpText.transform.position = textPos;
@@ -320,7 +320,7 @@ public partial class BallPP : MonoBehaviour
 							speededUpText.transform.position = textPos;
 						}
 						else {
-							if ((compLivesCounter == 6)) {
+							if (compLivesCounter == 6) {
 								Vector3 textPos = speededUpText.transform.position;
 								textPos.x = 0;
 								speededUpText.transform.position = textPos;
@@ -341,7 +341,7 @@ public partial class BallPP : MonoBehaviour
 								speededUpText.transform.position = textPos;
 							}
 							else {
-								if ((compLivesCounter == 7)) {
+								if (compLivesCounter == 7) {
 									Vector3 textPos = speededUpText.transform.position;
 									textPos.x = 0;
 									speededUpText.transform.position = textPos;
@@ -362,7 +362,7 @@ public partial class BallPP : MonoBehaviour
 									speededUpText.transform.position = textPos;
 								}
 								else {
-									if ((compLivesCounter == 8)) {
+									if (compLivesCounter == 8) {
 										Vector3 textPos = speededUpText.transform.position;
 										textPos.x = 0;
 										speededUpText.transform.position = textPos;
@@ -383,7 +383,7 @@ public partial class BallPP : MonoBehaviour
 										speededUpText.transform.position = textPos;
 									}
 									else {
-										if ((compLivesCounter == 9)) {
+										if (compLivesCounter == 9) {
 											Vector3 textPos = speededUpText.transform.position;
 											textPos.x = 0;
 											speededUpText.transform.position = textPos;
@@ -404,7 +404,7 @@ public partial class BallPP : MonoBehaviour
 											speededUpText.transform.position = textPos;
 										}
 										else {
-											if ((compLivesCounter == 10)) {
+											if (compLivesCounter == 10) {
 												Vector3 textPos = speededUpText.transform.position;
 												textPos.x = 0;
 												speededUpText.transform.position = textPos;
@@ -425,7 +425,7 @@ public partial class BallPP : MonoBehaviour
 												speededUpText.transform.position = textPos;
 											}
 											else {
-												if ((compLivesCounter == 11)) {
+												if (compLivesCounter == 11) {
 													Vector3 textPos = speededUpText.transform.position;
 													textPos.x = 0;
 													speededUpText.transform.position = textPos;
@@ -448,7 +448,7 @@ public partial class BallPP : MonoBehaviour
 													speededUpText.transform.position = textPos;
 												}
 												else {
-													if ((compLivesCounter > 11)) {
+													if (compLivesCounter > 11) {
 														GameOver();
 													}
 												}
@@ -471,7 +471,7 @@ public partial class BallPP : MonoBehaviour
 	public virtual IEnumerator CountUserLives()
 	{
 		userLivesCounter+=1;
-		if ((userLivesCounter == 1)) {
+		if (userLivesCounter == 1) {
 			Vector3 livesPos = userLivesText.transform.position;
 			livesPos.x = 0;
 			userLivesText.transform.position = livesPos;
@@ -484,7 +484,7 @@ public partial class BallPP : MonoBehaviour
 			userLivesText.transform.position = livesPos;
 		}
 		else {
-			if ((userLivesCounter == 2)) {
+			if (userLivesCounter == 2) {
 				Vector3 livesPos = userLivesText.transform.position;
 				livesPos.x = 0;
 				userLivesText.transform.position = livesPos;
@@ -497,7 +497,7 @@ public partial class BallPP : MonoBehaviour
 				userLivesText.transform.position = livesPos;
 			}
 			else {
-				if ((userLivesCounter == 3)) {
+				if (userLivesCounter == 3) {
 					Vector3 livesPos = userLivesText.transform.position;
 					livesPos.x = 0;
 					userLivesText.transform.position = livesPos;
@@ -510,7 +510,7 @@ public partial class BallPP : MonoBehaviour
 					userLivesText.transform.position = livesPos;
 				}
 				else {
-					if ((userLivesCounter == 4)) {
+					if (userLivesCounter == 4) {
 						Vector3 livesPos = userLivesText.transform.position;
 						livesPos.x = 0;
 						userLivesText.transform.position = livesPos;
@@ -523,7 +523,7 @@ public partial class BallPP : MonoBehaviour
 						userLivesText.transform.position = livesPos;
 					}
 					else {
-						if ((userLivesCounter == 5)) {
+						if (userLivesCounter == 5) {
 							Vector3 livesPos = userLivesText.transform.position;
 							livesPos.x = 0;
 							userLivesText.transform.position = livesPos;
@@ -536,7 +536,7 @@ public partial class BallPP : MonoBehaviour
 							userLivesText.transform.position = livesPos;
 						}
 						else {
-							if ((userLivesCounter == 6)) {
+							if (userLivesCounter == 6) {
 								Vector3 livesPos = userLivesText.transform.position;
 								livesPos.x = 0;
 								userLivesText.transform.position = livesPos;
@@ -549,7 +549,7 @@ public partial class BallPP : MonoBehaviour
 								userLivesText.transform.position = livesPos;
 							}
 							else {
-								if ((userLivesCounter == 7)) {
+								if (userLivesCounter == 7) {
 									Vector3 livesPos = userLivesText.transform.position;
 									livesPos.x = 0;
 									userLivesText.transform.position = livesPos;
@@ -562,7 +562,7 @@ public partial class BallPP : MonoBehaviour
 									userLivesText.transform.position = livesPos;
 								}
 								else {
-									if ((userLivesCounter == 8)) {
+									if (userLivesCounter == 8) {
 										Vector3 livesPos = userLivesText.transform.position;
 										livesPos.x = 0;
 										userLivesText.transform.position = livesPos;
@@ -575,7 +575,7 @@ public partial class BallPP : MonoBehaviour
 										userLivesText.transform.position = livesPos;
 									}
 									else {
-										if ((userLivesCounter == 9)) {
+										if (userLivesCounter == 9) {
 											Vector3 livesPos = userLivesText.transform.position;
 											livesPos.x = 0;
 											userLivesText.transform.position = livesPos;
@@ -588,7 +588,7 @@ public partial class BallPP : MonoBehaviour
 											userLivesText.transform.position = livesPos;
 										}
 										else {
-											if ((userLivesCounter > 9)) {
+											if (userLivesCounter > 9) {
 												GameOver();
 											}
 										}
@@ -611,12 +611,12 @@ public partial class BallPP : MonoBehaviour
 		rigidbody.velocity = new Vector3(0, 0, 0);
 		// The checks repeat the thresholds that trigger this call: more than 11 computer clears is
 		// a win, and more than 9 losses is a loss.
-		if ((compLivesCounter > 11)) {
+		if (compLivesCounter > 11) {
 			youWinLosePP.text = "You Win";
 			gameScorePP.text = scoreUser.ToString();
 		}
 		else {
-			if ((userLivesCounter > 9)) {
+			if (userLivesCounter > 9) {
 				youWinLosePP.text = "Game Over";
 				gameScorePP.text = scoreUser.ToString();
 			}
@@ -642,20 +642,20 @@ public partial class BallPP : MonoBehaviour
 	{
 		// Matching uses the collider object's name, while the row-empty checks below use the tags
 		// "brickComp" and "brickUser". Both must be set on the brick prefabs.
-		if ((col.collider.name == "BrickComp")) {
+		if (col.collider.name == "BrickComp") {
 			Destroy(col.gameObject);
 			Instantiate(particles_splash, transform.position, transform.rotation);
 			scoreUser+=scoreUserIncreaseVal;
-			gameScoreUser.text = ("You: " + scoreUser);
+			gameScoreUser.text = "You: " + scoreUser;
 			// Destroy only takes effect at the end of the frame. The 0.2 s delay lets the hit
 			// brick disappear before the tag search counts what is left.
 			Invoke("NoMoreCompBricks", 0.2f);
 		}
-		if ((col.collider.name == "BrickUser")) {
+		if (col.collider.name == "BrickUser") {
 			Destroy(col.gameObject);
 			Instantiate(particles_splash, transform.position, transform.rotation);
 			scoreComp+=scoreCompIncreaseVal;
-			gameScoreComp.text = ("Computer: " + scoreComp);
+			gameScoreComp.text = "Computer: " + scoreComp;
 			Invoke("NoMoreUserBricks", 0.2f);
 		}
 	}
@@ -665,7 +665,7 @@ public partial class BallPP : MonoBehaviour
 		bricksArrayComp = GameObject.FindGameObjectsWithTag("brickComp");
 		if (bricksArrayComp.Length < 1) {
 			scoreUser+=bonusPoints;
-			gameScoreUser.text = ("You: " + scoreUser.ToString());
+			gameScoreUser.text = "You: " + scoreUser.ToString();
 			StartCoroutine(CountCompLives());
 			// A fresh row is spawned only after the level-up is started, so the next clear is
 			// counted against the new level.
@@ -686,9 +686,9 @@ public partial class BallPP : MonoBehaviour
 	{
 		// The ball is left alone while inside the box of x in [-8, 8] and y in [-14, 14], edges
 		// included. Outside it, the ball is reset to the origin.
-		if (((transform.position.x <= 8) && 
-			((transform.position.x >= -8) && 
-			((transform.position.y <= 14) && (transform.position.y >= -14)))))		{
+		if ((transform.position.x <= 8) && 
+			(transform.position.x >= -8) && 
+			(transform.position.y <= 14) && (transform.position.y >= -14)) {
 			return;
 		}
 		StartCoroutine(AddForceToBall());
@@ -701,7 +701,7 @@ public partial class BallPP : MonoBehaviour
 		// stays 0.
 		if ((rigidbody.velocity.y > -4) && (rigidbody.velocity.y < 4)) {
 			Vector3 velocity = rigidbody.velocity;
-			velocity.y = (rigidbody.velocity.y * 1.06f);
+			velocity.y = rigidbody.velocity.y * 1.06f;
 			rigidbody.velocity = velocity;
 		}
 	}
@@ -712,7 +712,7 @@ public partial class BallPP : MonoBehaviour
 		// cap. For example, at cap 9, a speed of 5 becomes 5.5. Once either component reaches the
 		// cap, growth stops, so the last step can overshoot it by up to 10%.
 		if ((rigidbody.velocity.y < vel_XY_AccelerateBall) && (rigidbody.velocity.y > -vel_XY_AccelerateBall) && (rigidbody.velocity.x < vel_XY_AccelerateBall) && (rigidbody.velocity.x > -vel_XY_AccelerateBall)) {
-			rigidbody.velocity = (rigidbody.velocity * 1.1f);
+			rigidbody.velocity = rigidbody.velocity * 1.1f;
 		}
 	}
 
