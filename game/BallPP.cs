@@ -101,8 +101,8 @@ public partial class BallPP : MonoBehaviour
 		// Freezing time here makes the game open in the paused state that matches paused = true
 		// and the visible click prompt.
 		Time.timeScale = 0;
-		rigidbody.velocity = new Vector3(0, 0, 0);
-		rigidbody.transform.position = new Vector3(0, 0, 0);
+		rigidbody.velocity = Vector3.zero;
+		rigidbody.transform.position = Vector3.zero;
 		// The speed banner is shown 0.1 s after unpause and hidden again one second later, when
 		// the ball gets its first velocity.
 		yield return new WaitForSeconds(0.1f);
@@ -197,8 +197,8 @@ public partial class BallPP : MonoBehaviour
 	/// </summary>
 	public virtual IEnumerator AddForceToBall()
 	{
-		rigidbody.velocity = new Vector3(0, 0, 0);
-		rigidbody.transform.position = new Vector3(0, 0, 0);
+		rigidbody.velocity = Vector3.zero;
+		rigidbody.transform.position = Vector3.zero;
 		yield return new WaitForSeconds(2);
 		rigidbody.velocity = new Vector3(xVelocity, yVelocity, 0);
 	}
@@ -608,7 +608,7 @@ public partial class BallPP : MonoBehaviour
 	/// </summary>
 	public virtual void GameOver()
 	{
-		rigidbody.velocity = new Vector3(0, 0, 0);
+		rigidbody.velocity = Vector3.zero;
 		// The checks repeat the thresholds that trigger this call: more than 11 computer clears is
 		// a win, and more than 9 losses is a loss.
 		if (compLivesCounter > 11) {
