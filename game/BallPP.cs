@@ -1,8 +1,7 @@
 using UnityEngine;
 using System.Collections;
 
-[System.Serializable]
-public partial class BallPP : MonoBehaviour
+public class BallPP : MonoBehaviour
 {
 	Ray ray;
 	RaycastHit rayCastHit;
